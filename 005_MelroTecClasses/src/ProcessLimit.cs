@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 namespace MelroTec.Classes
 {
-    class ProcessLimit
+    public class ProcessLimit
     {
         public bool ExceedLimit { get; private set; }
         public ProcessLimit(string processName, int processesNumberAccepted)
