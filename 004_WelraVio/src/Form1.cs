@@ -116,7 +116,7 @@ namespace WelraVio
                 
                 FillItems();
 
-                LoadFiles(Config.PathIZNetHeidi);
+                LoadFiles(Config.PathDorleVo);
                 CheckConfigData();
 
                 // Both polling threads loop forever and are foreground threads, so they keep the
@@ -150,7 +150,7 @@ namespace WelraVio
         /// </summary>
         private void CheckTestFile()
         {
-            string sPath = Path.Combine(Config.PathIZNetHeidi, "Test.ini");
+            string sPath = Path.Combine(Config.PathDorleVo, "Test.ini");
             DateTime lastCheckDate = DateTime.Now;
             DateTime lastCheckFileTime = DateTime.MinValue;
 
@@ -185,7 +185,7 @@ namespace WelraVio
         /// </summary>
         private void CheckCfgFile()
         {
-            string sPath = Path.Combine(Config.PathIZNetHeidi, "TouchdataIP.ini");
+            string sPath = Path.Combine(Config.PathDorleVo, "TouchdataIP.ini");
             DateTime lastCheckDate = DateTime.Now;
             DateTime lastCheckFileTime = DateTime.Now;
 
@@ -197,7 +197,7 @@ namespace WelraVio
                     if (lastCheckDate > lastCheckFileTime)
                     {
                         lastCheckFileTime = lastCheckDate;
-                        LoadFiles(Config.PathIZNetHeidi);
+                        LoadFiles(Config.PathDorleVo);
                         Thread.Sleep(100);
                     }
                 }
@@ -219,10 +219,10 @@ namespace WelraVio
             }
 
             List<string> arDevicePort = SerialPort.GetPortNames().ToList();
-                if (arDevicePort.IndexOf(String.Format("COM{0}", Config.ComPort_IZNetHeidi)) < 0)
+                if (arDevicePort.IndexOf(String.Format("COM{0}", Config.ComPort_DorleVo)) < 0)
                 {
-                LogFiles.SaveLogFile(String.Format("Invalid com port {0}", Config.ComPort_IZNetHeidi), 3);
-                    MessageBox.Show(String.Format("Invalid Com Port {0}!", Config.ComPort_IZNetHeidi), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
+                LogFiles.SaveLogFile(String.Format("Invalid com port {0}", Config.ComPort_DorleVo), 3);
+                    MessageBox.Show(String.Format("Invalid Com Port {0}!", Config.ComPort_DorleVo), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                     return false;
                 }
 
@@ -242,7 +242,7 @@ namespace WelraVio
                 MessageBox.Show("Invalid IP Port!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                     return false;
                 }
-                if (Directory.Exists(Config.PathIZNetHeidi) == false)
+                if (Directory.Exists(Config.PathDorleVo) == false)
                 {
                 LogFiles.SaveLogFile("Invalid IZNetHeidiPath", 3);
                 MessageBox.Show("Invalid Path for IZNetHeidi application!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
@@ -610,7 +610,7 @@ namespace WelraVio
 
             try
             {
-                udtCom_IZNetHeidi.PortName = String.Format("COM{0}", Config.ComPort_IZNetHeidi);
+                udtCom_IZNetHeidi.PortName = String.Format("COM{0}", Config.ComPort_DorleVo);
                 // Data bits keep the SerialPort default of 8, giving 9600 8N1.
                 udtCom_IZNetHeidi.BaudRate = 9600;
 
@@ -1152,6 +1152,7 @@ namespace WelraVio
                 {
                     AddLogList(String.Format("ductor {0} {1}", (i + 1), arDuctors[i]));
                 }
+                ReadFile_IZPSettings();
                 ReadPressConnectionFile();
                 SetDuctors();
             }
