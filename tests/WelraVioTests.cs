@@ -22,7 +22,8 @@ namespace Tests
         {
             string output;
             Run(scenario, out output);
-            Assert.True(output.EndsWith("PASSED\n"), output);
+            // Mono may add warnings on stderr, which follows.
+            Assert.True(output.StartsWith("PASSED\n"), output);
         }
 
         [Fact]
@@ -55,7 +56,7 @@ namespace Tests
             string output;
             int code = Run("EventListAndTray", out output);
             // Exit kills the process.
-            Assert.True(code == 137 && output.EndsWith("EXIT\n"), code + output);
+            Assert.True(code == 137 && output.StartsWith("EXIT\n"), code + output);
         }
 
         [Fact]
