@@ -120,14 +120,29 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Lists that the program's threads change may throw while they are read.
+        /// </summary>
         public static void WaitFor(Func<bool> condition)
         {
             DateTime end = DateTime.Now.AddSeconds(20);
-            while (!condition())
+            while (!Try(condition))
             {
                 if (DateTime.Now > end)
                     throw new TimeoutException("Waited 20 s in vain");
                 Thread.Sleep(50);
+            }
+        }
+
+        static bool Try(Func<bool> condition)
+        {
+            try
+            {
+                return condition();
+            }
+            catch (Exception ex) when (ex is InvalidOperationException || ex is ArgumentException)
+            {
+                return false;
             }
         }
 

@@ -184,6 +184,9 @@ namespace Tests
         {
             WriteIni();
             WriteButtons(new[] { 0, 1 });
+            // Without a Test.ini its thread keeps invoking the form, which fails once Exit has
+            // closed it, before the program kills itself.
+            File.WriteAllText(Path.Combine(Dir, "Test.ini"), "");
             Form1 form = WelraVioHost.Start();
             Receive(1);
             SerialReceive(form, Frame(1));
