@@ -106,7 +106,7 @@ namespace Tests
             Assert.Equal(versions, reported);
             Assert.Equal("control", File.ReadAllText(Path_("dst", "Control.xml")));
             Assert.Equal("config", File.ReadAllText(Path_("dst", "Config", "Config.xml")));
-            Assert.Equal(3, Directory.GetFiles(Path_("dst"), "*", SearchOption.AllDirectories).Length + 1);
+            Assert.Equal(2, Directory.GetFiles(Path_("dst"), "*", SearchOption.AllDirectories).Length);
             Assert.False(File.Exists(zip));
         }
 
