@@ -11,9 +11,9 @@ namespace MelroTec.Classes
         {
             ExceedLimit = false;
 
-            // The count includes this process itself, so with a limit of 1, a second copy sees 2
-            // and exceeds it.
-            if (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Count() > processesNumberAccepted)
+            // When processName is this program's own, the count includes this process itself, so
+            // with a limit of 1, a second copy sees 2 and exceeds it.
+            if (Process.GetProcessesByName(processName).Count() > processesNumberAccepted)
             {
                 // Application is running
                 ExceedLimit = true;
