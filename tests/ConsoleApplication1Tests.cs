@@ -22,6 +22,10 @@ namespace Tests
             Child.Run(Program, string.Format("{0}/in.txt,{0}/out.txt,True", dir), out output, Latin1);
             Assert.Contains("Convert To UTF8", output);
             Assert.Equal(Bom.Concat(Utf8Text), File.ReadAllBytes(Path.Combine(dir, "out.txt")));
+            // A source that cannot be read is reported, and the destination stays as it was.
+            Child.Run(Program, string.Format("{0}/missing.txt,{0}/out.txt,True", dir), out output, Latin1);
+            Assert.Contains("Could not find file", output);
+            Assert.Equal(Bom.Concat(Utf8Text), File.ReadAllBytes(Path.Combine(dir, "out.txt")));
         }
 
         [Fact]
@@ -32,6 +36,10 @@ namespace Tests
             string output;
             Child.Run(Program, string.Format("{0}/in.txt,{0}/out.txt,False", dir), out output, Latin1);
             Assert.Contains("Convert From UTF8", output);
+            Assert.Equal(Latin1Text, File.ReadAllBytes(Path.Combine(dir, "out.txt")));
+            // A source that cannot be read is reported, and the destination stays as it was.
+            Child.Run(Program, string.Format("{0}/missing.txt,{0}/out.txt,False", dir), out output, Latin1);
+            Assert.Contains("Could not find file", output);
             Assert.Equal(Latin1Text, File.ReadAllBytes(Path.Combine(dir, "out.txt")));
         }
 

@@ -69,10 +69,11 @@ namespace ConsoleApplication1
             }
             catch (Exception ex)
             {
-                // A failed read is recorded and cleared, so text stays null and the destination is
-                // still created, empty.
+                // A failed read is reported and the destination is left as it was.
                 ProjectData.SetProjectError(ex);
+                Console.Write("\r\n{0}", ex.Message);
                 ProjectData.ClearProjectError();
+                return;
             }
             try
             {
@@ -84,6 +85,7 @@ namespace ConsoleApplication1
             catch (Exception ex2)
             {
                 ProjectData.SetProjectError(ex2);
+                Console.Write("\r\n{0}", ex2.Message);
                 ProjectData.ClearProjectError();
             }
         }
@@ -101,7 +103,9 @@ namespace ConsoleApplication1
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
+                Console.Write("\r\n{0}", ex.Message);
                 ProjectData.ClearProjectError();
+                return;
             }
             try
             {
@@ -112,6 +116,7 @@ namespace ConsoleApplication1
             catch (Exception ex2)
             {
                 ProjectData.SetProjectError(ex2);
+                Console.Write("\r\n{0}", ex2.Message);
                 ProjectData.ClearProjectError();
             }
         }
