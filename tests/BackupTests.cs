@@ -27,7 +27,7 @@ namespace Tests
 
         static string Input(string apps, string types)
         {
-            return "<Input><DongleNumber>77</DongleNumber><Customer>Acme</Customer><InstallItem>Press 1</InstallItem>" +
+            return "<?xml version='1.0' encoding='utf-8'?><Input><DongleNumber>77</DongleNumber><Customer>Acme</Customer><InstallItem>Press 1</InstallItem>" +
                 "<Apps>" + apps + "</Apps><FileType>" + types + "</FileType></Input>";
         }
 
@@ -37,22 +37,23 @@ namespace Tests
         }
 
         /// <summary>
-        /// DI_Batch (xml files, with subfolders) and Liquid (all files, no subfolders) backed up
-        /// into save/; returns the zip path that Result reported.
+        /// DI_Batch (xml files, with subfolders) and Liquid (all files, no subfolders), in a folder
+        /// whose name also holds "DI_Batch", backed up into save/; returns the zip path that Result
+        /// reported.
         /// </summary>
         string Backup()
         {
-            Write("control", "src", "DI_Batch", "Control.xml");
-            Write("notes", "src", "DI_Batch", "notes.log");
-            Write("config", "src", "DI_Batch", "Config", "Config.xml");
-            Write("", "src", "DI_Batch", "AppVersion_2.2.0.1.txt");
-            Write("data", "src", "Liquid", "data.bin");
-            Write("deep", "src", "Liquid", "Sub", "deep.xml");
-            Write("", "src", "Liquid", "AppVersion_1.0.txt");
+            Write("control", "DI_Batch_src", "DI_Batch", "Control.xml");
+            Write("notes", "DI_Batch_src", "DI_Batch", "notes.log");
+            Write("config", "DI_Batch_src", "DI_Batch", "Config", "Config.xml");
+            Write("", "DI_Batch_src", "DI_Batch", "AppVersion_2.2.0.1.txt");
+            Write("data", "DI_Batch_src", "Liquid", "data.bin");
+            Write("deep", "DI_Batch_src", "Liquid", "Sub", "deep.xml");
+            Write("", "DI_Batch_src", "Liquid", "AppVersion_1.0.txt");
             Directory.CreateDirectory(Path_("save"));
             string zip = null;
             new DIBackup(z => zip = z, (c, m) => errors.Add(c + " " + m)).Create(
-                Input(App("DI_Batch", Path_("src", "DI_Batch"), "Subfolders='true'") + App("Liquid", Path_("src", "Liquid"), "AllFiles='True'"), "<Type Ext='.xml'/>"),
+                Input(App("DI_Batch", Path_("DI_Batch_src", "DI_Batch"), "Subfolders='true'") + App("Liquid", Path_("DI_Batch_src", "Liquid"), "AllFiles='True'"), "<Type Ext='.xml'/>"),
                 Path_("save"));
             return zip;
         }
@@ -98,7 +99,7 @@ namespace Tests
             Write("old", "dst", "Control.xml");
             bool result;
 
-            string versions = Restore(zip, "<Input><Apps>" + App("DI_Batch", Path_("dst")) + "</Apps></Input>", out result);
+            string versions = Restore(zip, "<!-- DI_Batch only --><Input><Apps>" + App("DI_Batch", Path_("dst")) + "</Apps></Input>", out result);
 
             Assert.True(result);
             Assert.Empty(errors);

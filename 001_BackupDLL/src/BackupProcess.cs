@@ -35,6 +35,7 @@ namespace BackupDLL
         private List<string> g_arType;
         private List<stAppVersion> g_arAppVersion;
         private int g_iFileCount;
+        private string g_strAppPath; // path of the app being read, the root of its subfolders
 
         private BackupParam g_udtParam = new BackupParam();
 
@@ -135,11 +136,10 @@ namespace BackupDLL
                     // E.g. the 2nd file found, Control.xml, becomes "Control.xml_2".
                     udt.zipName = string.Format("{0}_{1}", Path.GetFileName(s), g_iFileCount);
                     udt.path = Path.GetFullPath(s);
-                    // The subfolder is whatever follows the first occurrence of the app name in
-                    // the folder path, e.g. app "DI_Batch" under "C:\DI_Batch\Config" gives
-                    // "\Config". Restore expects this leading separator and strips it.
-                    int subidx = _DirectoryPath.IndexOf(_mainName);
-                    udt.subfolder = subidx >= 0 ? _DirectoryPath.Substring(subidx + _mainName.Length) : "";
+                    // The subfolder is whatever follows the app's path in the folder path, e.g.
+                    // app path "C:\DI_Batch" and folder "C:\DI_Batch\Config" give "\Config".
+                    // Restore expects this leading separator and strips it.
+                    udt.subfolder = _DirectoryPath.Substring(g_strAppPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length);
 
                     // save to file list
                     g_arFiles.Add(udt);
@@ -171,6 +171,7 @@ namespace BackupDLL
             foreach (BackupParam.stApp app in _arDirectoryPath)
             {
                 // read file infomation
+                g_strAppPath = app.path;
                 FillFileListFromDirectory(app.name, app.path, app.subfolders, app.allfiles);
             }
         }

@@ -76,9 +76,9 @@ namespace BackupDLL
                 XmlNode mainnode = null;
                 XmlNode node= null;
 
-                // get root node
-                if (doc.ChildNodes.Count > 0 && doc.ChildNodes[0].Name == "Input")
-                    mainnode = doc.ChildNodes[0];
+                // get root node; an xml declaration or a comment may come before it
+                if (doc.DocumentElement != null && doc.DocumentElement.Name == "Input")
+                    mainnode = doc.DocumentElement;
 
                 if (mainnode != null)
                 {

@@ -61,9 +61,9 @@ namespace BackupDLL
                 XmlNode mainnode = null;
                 XmlNode node = null;
 
-                // get root node
-                if (doc.ChildNodes.Count > 0 && doc.ChildNodes[0].Name == "Input")
-                    mainnode = doc.ChildNodes[0];
+                // get root node; an xml declaration or a comment may come before it
+                if (doc.DocumentElement != null && doc.DocumentElement.Name == "Input")
+                    mainnode = doc.DocumentElement;
 
                 if (mainnode != null)
                 {
@@ -142,16 +142,18 @@ namespace BackupDLL
         bool Start_Restore(string _zipPath, string _configXML, out string _paramsXml)
         {
             _paramsXml = string.Empty;
+            ZipArchive zip = null;
 
             try
             {
                 m_InputParam.arApps.Clear();
 
-                // Get input config informations first
-                FillConfigStruct(_configXML);
+                // Get input config informations first; an error there is already reported
+                if (!FillConfigStruct(_configXML))
+                    return false;
 
                 // Open zip file
-                ZipArchive zip = ZipFile.Open(_zipPath, ZipArchiveMode.Read);
+                zip = ZipFile.Open(_zipPath, ZipArchiveMode.Read);
                 if (zip != null)
                 {
                     // Read backup config file content first
@@ -202,6 +204,9 @@ namespace BackupDLL
             {
                 // callback error event
                 g_udtError(0, ex.Message);
+                // closed here too, so that Start can delete the archive
+                if (zip != null)
+                    zip.Dispose();
                 return false;
             }
             return true;
