@@ -43,7 +43,7 @@ namespace Tests
 
         public static void Start()
         {
-            WriteIni("ScreenResolutionX=1920", "ScreenResolutionY=1080", "ComPort_DorleVo=7");
+            WriteIni("ScreenResolutionX=1920", "ScreenResolutionY=1080", "ComPort_DorleVo=7", "Monitor1=1", "Monitor1Width=1920");
             WriteButtons(new[] { 1, 2 });
             File.WriteAllText(Path.Combine(Dir, "info.ini"), "Unit1=Button one");
             string logs = Path.Combine(Dir, "logs");
@@ -61,6 +61,7 @@ namespace Tests
             Assert.Contains("MouseMoveType=ABSOLUTE\r\n", ini);
             Assert.Contains("ComPort_DorleVo=7\r\n", ini);
             Assert.Contains("DuctorSetupTimeout=180\r\n", ini);
+            Assert.Contains("Monitor1=1\r\nMonitor1Width=1920\r\n", ini);
 
             Assert.Contains(Path.Combine(Dir, "IZNetHeidiScreen.ini"), File.ReadAllText(today));
             Assert.Equal("earlier run", File.ReadAllText(Directory.GetFiles(logs, DateTime.Now.ToString("yyyyMMdd") + "_??????_log.html").Single()));
@@ -109,6 +110,10 @@ namespace Tests
             SerialReceive(form, Frame(1));
             Assert.Equal(new[] { "10x2t" }, Receive(1));
             ReceiveNothing();
+            // A frame split over two reads is acted on once its code is whole.
+            SerialReceive(form, Frame(1).Substring(0, 10));
+            SerialReceive(form, Frame(1).Substring(10));
+            Assert.Equal(new[] { "10x2t" }, Receive(1));
         }
 
         public static void DuctorMode()
@@ -162,7 +167,8 @@ namespace Tests
         {
             WriteIni();
             WriteButtons(new[] { 1, 2 }, false);
-            File.WriteAllText(Path.Combine(Dir, "Test.ini"), "[Demo]\n1, 2\n");
+            // A last name with no line of buttons after it leaves the tests before it shown.
+            File.WriteAllText(Path.Combine(Dir, "Test.ini"), "[Demo]\n1, 2\n[Unfinished]\n");
             Form1 form = WelraVioHost.Start();
             Receive(1);
             lock (Messages)
@@ -282,6 +288,12 @@ namespace Tests
             Assert.Equal("Unit13", rows.Single().command.id);
             Assert.Equal("5, 6", ((Button)Field(rows[0], "btnFinal")).Text);
             Assert.Equal(other, ((Label)Field(points, "lblPath")).Text);
+            // A file with no line for the listed commands leaves no rows; the header labels then
+            // do nothing.
+            File.WriteAllText(other, "Unit99=5;6\n");
+            Ui(dialog, () => Call(points, "lblPath_DoubleClick", null, EventArgs.Empty));
+            Ui(dialog, () => Call(points, "lblInput_Click", null, EventArgs.Empty));
+            ReceiveNothing();
 
             Ui(dialog, () => ((Button)Field(dialog, "btnClose")).PerformClick());
             WaitFor(() => OpenForm<Form>("FrmScreenPoints") == null);

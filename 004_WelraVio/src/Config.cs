@@ -228,7 +228,7 @@ namespace WelraVio
 
             if (keyPairs.ContainsKey(sectionPair))
             {
-                keyPairs[sectionPair.Section] = sectionPair.Key;
+                keyPairs[sectionPair] = settingValue;
             }
             else
             {
@@ -322,6 +322,8 @@ namespace WelraVio
             strConfig = strConfig + Const.PORT + "=" + string.Format("{0}", m_iIPPort) + "\r\n";
             strConfig = strConfig + Const.CLOSEMESSAGETIMEOUT + "=" + string.Format("{0}", m_iCloseMessageTimeout) + "\r\n";
             strConfig = strConfig + Const.LOGS + "=" + string.Format("{0}", m_bLogs ? 1 : 0) + "\r\n";
+            strConfig = strConfig + Const.MONITOR1EXIST + "=" + string.Format("{0}", m_bMonitor1 ? 1 : 0) + "\r\n";
+            strConfig = strConfig + Const.MONITOR1WIDTH + "=" + string.Format("{0}", m_iMonitor1Width) + "\r\n";
 
             try
             {
@@ -434,7 +436,7 @@ namespace WelraVio
             set
             {
                 m_iMouseClickTimeout = value;
-                AddSetting(Const.GENERAL, Const.MOUSECLICKTIMEOUT, string.Format("{0}", Const.intMouseClickTimeout));
+                AddSetting(Const.GENERAL, Const.MOUSECLICKTIMEOUT, string.Format("{0}", m_iMouseClickTimeout));
             }
         }
         static public bool Monitor1
@@ -452,7 +454,7 @@ namespace WelraVio
             set
             {
                 m_iMonitor1Width = value;
-                AddSetting(Const.GENERAL, Const.MONITOR1WIDTH, string.Format("{0}", Const.intMonitor1Width));
+                AddSetting(Const.GENERAL, Const.MONITOR1WIDTH, string.Format("{0}", m_iMonitor1Width));
             }
         }
         static public int ActionTimeout
@@ -461,7 +463,7 @@ namespace WelraVio
             set
             {
                 m_iActionTimeout = value;
-                AddSetting(Const.GENERAL, Const.ACTIONTIMEOUT, string.Format("{0}", Const.intActionTimeout));
+                AddSetting(Const.GENERAL, Const.ACTIONTIMEOUT, string.Format("{0}", m_iActionTimeout));
             }
         }
         static public int DuctorSetupTimeout
@@ -470,7 +472,7 @@ namespace WelraVio
             set
             {
                 m_iDuctorSetupTimeout = value;
-                AddSetting(Const.GENERAL, Const.DUCTORSETUPTIMEOUT, string.Format("{0}", Const.intDuctorSetupTimeout));
+                AddSetting(Const.GENERAL, Const.DUCTORSETUPTIMEOUT, string.Format("{0}", m_iDuctorSetupTimeout));
             }
         }
         static public int DuctorValueGoto0
@@ -479,7 +481,7 @@ namespace WelraVio
             set
             {
                 m_iDuctorValueGoto0 = value;
-                AddSetting(Const.GENERAL, Const.DUCTORVALUEGOTO0, string.Format("{0}", Const.intDuctorValueGoto0));
+                AddSetting(Const.GENERAL, Const.DUCTORVALUEGOTO0, string.Format("{0}", m_iDuctorValueGoto0));
             }
         }
         static public int DuctorMousePressDelay
@@ -488,7 +490,7 @@ namespace WelraVio
             set
             {
                 m_iDuctorMousePressDelay = value;
-                AddSetting(Const.GENERAL, Const.DUCTORMOUSEPRESSDELAY, string.Format("{0}", Const.intDuctorMousePressDelay));
+                AddSetting(Const.GENERAL, Const.DUCTORMOUSEPRESSDELAY, string.Format("{0}", m_iDuctorMousePressDelay));
             }
         }
 
@@ -507,7 +509,7 @@ namespace WelraVio
             set
             {
                 m_iCloseMessageTimeout = value;
-                AddSetting(Const.GENERAL, Const.CLOSEMESSAGETIMEOUT, string.Format("{0}", Const.intCloseMessageTimeout));
+                AddSetting(Const.GENERAL, Const.CLOSEMESSAGETIMEOUT, string.Format("{0}", m_iCloseMessageTimeout));
             }
         }
         static public bool TestMode

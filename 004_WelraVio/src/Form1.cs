@@ -162,7 +162,15 @@ namespace WelraVio
                     if (lastCheckDate > lastCheckFileTime)
                     {
                         lastCheckFileTime = lastCheckDate;
-                        LoadTestFiles(sPath, true);
+                        try
+                        {
+                            LoadTestFiles(sPath, true);
+                        }
+                        catch (IOException)
+                        {
+                            // Still locked by the program writing it: read it again on the next pass.
+                            lastCheckFileTime = DateTime.MinValue;
+                        }
                         Thread.Sleep(100);
                     }
 
@@ -197,7 +205,15 @@ namespace WelraVio
                     if (lastCheckDate > lastCheckFileTime)
                     {
                         lastCheckFileTime = lastCheckDate;
-                        LoadFiles(Config.PathDorleVo);
+                        try
+                        {
+                            LoadFiles(Config.PathDorleVo);
+                        }
+                        catch (IOException)
+                        {
+                            // Still locked by the program writing it: read it again on the next pass.
+                            lastCheckFileTime = DateTime.MinValue;
+                        }
                         Thread.Sleep(100);
                     }
                 }
@@ -330,7 +346,9 @@ namespace WelraVio
         /// </summary>
         void LoadTestFiles(string _path, bool show)
         {
-            arTests.Clear();
+            // A new list is filled and then put in place of the old one, so the UI thread never
+            // sees it cleared or half filled.
+            List<sTest> tests = new List<sTest>();
             if (show)
             {
                 // Reading starts 300 ms after the new write time is seen.
@@ -345,23 +363,25 @@ namespace WelraVio
                     {
                         string sName = arLines[i].Substring(iP1 + 1, iP2 - iP1 - 1);
 
-                        if ((i + 1) >= arLines.Count()) return;
+                        if ((i + 1) >= arLines.Count()) break;
                         sTest item = new sTest();
                         item.cmds = new List<string>();
                         string[] arListCommands = arLines[i + 1].Replace(" ", "").Split(',');
                         item.name = sName;
                         item.cmds.Clear();
                         item.cmds.AddRange(arListCommands);
-                        arTests.Add(item);
+                        tests.Add(item);
                         i++;
                     }
                 }
             }
+                arTests = tests;
                 ShowTestButtons();
         }
 
         void ShowTestButtons()
         {
+            List<sTest> arTests = this.arTests; // the list as it is now; LoadTestFiles may replace it
             // Test buttons are rebuilt from the polling thread, so the work is marshalled to the
             // UI thread.
             if(lstTestBtn.InvokeRequired)
@@ -436,6 +456,7 @@ namespace WelraVio
             AddLogList(sItem);
 
             int iFound = 0;
+            List<sTest> arTests = this.arTests; // the list as it is now; LoadTestFiles may replace it
             Int32.TryParse(((Button)sender).Tag.ToString(),out iFound);
             if (iFound >= 0 && iFound < arTests.Count) TestButton(arTests[iFound].cmds.ToArray());
 
@@ -450,6 +471,7 @@ namespace WelraVio
         void TestButton(string[] _arg)
         {
             m_iSleepActive = Config.ActionTimeout;
+            List<Models.Command> arCommands = this.arCommands; // the list as it is now; LoadFiles may replace it
             string unitpress;
             for (int i = 0;i< _arg.Count();i++)
             {
@@ -478,9 +500,9 @@ namespace WelraVio
                     item = String.Format("{0} - {1,-20} - {2,3} x {3,-3}- {4,3} x {5,-3}", DateTime.Now.ToString("HH:mm:ss.ffffff"), udtInfo.GetInfo(arCommands[iFound].id), arCommands[iFound].IPpoints.X, arCommands[iFound].IPpoints.Y, iX, iY);
                     AddLogList(item);
                     lstEvent.Refresh();
-                    Thread.Sleep(m_iSleepActive);
+                    if (m_iSleepActive > 0) Thread.Sleep(m_iSleepActive);
                     SendMouseAction(true);
-                    Thread.Sleep(m_iSleepActive);
+                    if (m_iSleepActive > 0) Thread.Sleep(m_iSleepActive);
                     iLastMouseMoveIndex = iFound;
                 }
             }
@@ -495,9 +517,10 @@ namespace WelraVio
         /// </summary>
         private void LoadFiles(string _filesPath)
         {
-            // The list is cleared first, so a missing file leaves no commands and every button is
-            // ignored.
-            arCommands.Clear();
+            // A new list is filled and then put in place of the old one, so the threads that read
+            // arCommands never see it cleared or half filled. A missing file leaves no commands,
+            // and every button is ignored.
+            List<Models.Command> commands = new List<Models.Command>();
 
             string path = Path.Combine(_filesPath, "Touchdata.ini");
             string path2 = Path.Combine(_filesPath, "TouchdataIP.ini");
@@ -506,12 +529,14 @@ namespace WelraVio
 
             if (!File.Exists(path))
             {
+                arCommands = commands;
                 LogFiles.SaveLogFile("Invalid file: "+ path, 3);
                 MessageBox.Show("file do not exist: " + path, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                 return;
             }
             if (!File.Exists(path2))
             {
+                arCommands = commands;
                 LogFiles.SaveLogFile("Invalid file: " + path2, 3);
                 MessageBox.Show("file do not exist: " + path2, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                 return;
@@ -566,13 +591,14 @@ namespace WelraVio
                                     scmd.timeout = 0;
                                 }
                                 scmd.description = udtInfo.GetInfo(scmd.id);
-                                arCommands.Add(scmd);
+                                commands.Add(scmd);
                             }
                         }
                     }
 
                 }
             }
+            arCommands = commands;
         }
         #region UDT Mouse
         /// <summary>
@@ -668,9 +694,15 @@ namespace WelraVio
                     m_lastReceiveData = DateTime.Now;
                 }
                 // With no second marker, the tail from the marker is analysed as one frame and the
-                // buffer is emptied. Nothing is held back to wait for more bytes.
+                // buffer is emptied, once it is long enough for AnalizeThis to act on; a shorter
+                // tail stays in sBuffer for the rest of its frame.
                 if (iPos2 < 0)
                 {
+                    if (sBuffer.Length - iPos <= 14)
+                    {
+                        sBuffer = sBuffer.Substring(iPos);
+                        break;
+                    }
                     string sTmpBuffer = sBuffer.Substring(iPos);
                     AnalizeThis(sTmpBuffer);
                     sBuffer = "";
@@ -704,6 +736,7 @@ namespace WelraVio
         /// </summary>
         private void AnalizeThis(string _item)
         {
+            List<Models.Command> arCommands = this.arCommands; // the list as it is now; LoadFiles may replace it
             if (Config.Logs) AddLogList(_item);
 
             if (_item.Count()>6 && _item.Substring(4,2).CompareTo("01")!=0) return;
@@ -1230,6 +1263,7 @@ namespace WelraVio
         private void MouseAction_Ductor(string unitpress, bool sendMousePress = false)
         {
             m_iSleepActive = Config.DuctorSetupTimeout;
+            List<Models.Command> arCommands = this.arCommands; // the list as it is now; LoadFiles may replace it
             int iFound = arCommands.FindIndex(x => x.id.ToUpper() == unitpress.ToUpper());
                 string item = String.Format("{0}", iFound);
             AddLogList(item);

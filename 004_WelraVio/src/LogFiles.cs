@@ -31,8 +31,9 @@ namespace WelraVio
             string strColor;
 
             strLogMessage = DateTime.Now.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss # ");
-            // Bytes are rendered as hyphen-separated hex, so {0x0A, 0xFF} becomes "0A-FF".
-            strLogMessage = strLogMessage + BitConverter.ToString(_cmd);
+            // The first _size bytes are rendered as hyphen-separated hex, so {0x0A, 0xFF} becomes
+            // "0A-FF".
+            strLogMessage = strLogMessage + BitConverter.ToString(_cmd, 0, _size);
 
             strLogPathFile = m_strLogPath + "/" + DateTime.Now.ToLocalTime().ToString("yyyyMMdd") + "_log.html";
             // 1 is red, 2 blue, 3 silver, 4 orange. Any other value, including 0, is green.
@@ -67,9 +68,8 @@ namespace WelraVio
             {
                 try
                 {
-                StreamWriter writer = new StreamWriter(_path, true);
-                writer.Write(_content);
-                writer.Close();
+                using (StreamWriter writer = new StreamWriter(_path, true))
+                    writer.Write(_content);
             }
             catch (Exception e)
             {
@@ -154,8 +154,9 @@ namespace WelraVio
 
                 if (strFile.Length > 8)
                 {
-                    DateTime.TryParse(string.Format("{0}/{1}/{2}", strFile.Substring(0, 4), strFile.Substring(4, 2), strFile.Substring(6, 2)), out f);
-                    if (n.Subtract(f).Days > _olderThenDays)
+                    // A name that does not start with a date is left alone.
+                    if (DateTime.TryParse(string.Format("{0}/{1}/{2}", strFile.Substring(0, 4), strFile.Substring(4, 2), strFile.Substring(6, 2)), out f)
+                        && n.Subtract(f).Days > _olderThenDays)
                     {
                         try
                         {

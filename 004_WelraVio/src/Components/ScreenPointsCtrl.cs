@@ -45,6 +45,9 @@ namespace WelraVio.Components
         }
         public void DisplayItems()
         {
+            // The old rows are disposed, which also takes them out of the panel.
+            foreach (Control ctrl in flowPanelItems.Controls.Cast<Control>().ToList())
+                ctrl.Dispose();
             flowPanelItems.Controls.Clear();
             ControlCount = 0;
             // Commands with these ids get no row at all. The "Unit16" command gets a row that
@@ -178,13 +181,14 @@ namespace WelraVio.Components
         private void lblPath_DoubleClick(object sender, EventArgs e)
         {
             OpenFileDialog ofd = new OpenFileDialog();
-            ofd.Filter = "(points) *.ini|*ini";
+            ofd.Filter = "(points) *.ini|*.ini";
             if (ofd.ShowDialog() == DialogResult.OK)
             {
                 lblPath.Text = ofd.FileName;
                 LoadFile(ofd.FileName);
                 DisplayItems();
             }
+            ofd.Dispose();
         }
 
         void LoadFile(string _path)
@@ -253,6 +257,9 @@ namespace WelraVio.Components
 
         private void lblInput_Click(object sender, EventArgs e)
         {
+            // With no rows there is nothing to select or press.
+            if (ControlCount == 0)
+                return;
             SelectNextItem();
             // The header click first moves to the next row and then presses its button, so
             // repeated clicks walk the whole list.
@@ -261,6 +268,8 @@ namespace WelraVio.Components
 
         private void lblFinal_Click(object sender, EventArgs e)
         {
+            if (ControlCount == 0)
+                return;
             SelectNextItem();
             SelectedItem.Perform_ButtonFinalClick();
         }
