@@ -35,7 +35,7 @@ namespace BackupDLL
         private List<string> g_arType;
         private List<stAppVersion> g_arAppVersion;
         private int g_iFileCount;
-        private string g_strAppPath; // path of the app being read, the root of its subfolders
+        private string g_strAppPath; // path of the app being read, the root of its subfolders, with no trailing separator
 
         private BackupParam g_udtParam = new BackupParam();
 
@@ -139,7 +139,7 @@ namespace BackupDLL
                     // The subfolder is whatever follows the app's path in the folder path, e.g.
                     // app path "C:\DI_Batch" and folder "C:\DI_Batch\Config" give "\Config".
                     // Restore expects this leading separator and strips it.
-                    udt.subfolder = _DirectoryPath.Substring(g_strAppPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length);
+                    udt.subfolder = _DirectoryPath.Substring(g_strAppPath.Length);
 
                     // save to file list
                     g_arFiles.Add(udt);
@@ -171,7 +171,7 @@ namespace BackupDLL
             foreach (BackupParam.stApp app in _arDirectoryPath)
             {
                 // read file infomation
-                g_strAppPath = app.path;
+                g_strAppPath = app.path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
                 FillFileListFromDirectory(app.name, app.path, app.subfolders, app.allfiles);
             }
         }
