@@ -12,9 +12,8 @@ namespace ConsoleApplication1
         [STAThread]
         public static void Main()
         {
-            // StrCmp treats null and the empty string as equal, so a missing command line stops
-            // here before Split runs.
-            if (StringType.StrCmp(Interaction.Command(), null, false) == 0)
+            // A missing command line stops here before Split runs.
+            if (string.IsNullOrEmpty(Interaction.Command()))
             {
                 Console.Write("No parameter passed");
                 return;
@@ -25,22 +24,16 @@ namespace ConsoleApplication1
             // Empty pieces such as "a,,true" are rejected as well as fewer than three pieces.
             // Pieces beyond the third are echoed and then ignored.
             if (paramArray.Length < 3
-                || StringType.StrCmp(paramArray[0], null, false) == 0
-                || StringType.StrCmp(paramArray[1], null, false) == 0
-                || StringType.StrCmp(paramArray[2], null, false) == 0)
+                || string.IsNullOrEmpty(paramArray[0])
+                || string.IsNullOrEmpty(paramArray[1])
+                || string.IsNullOrEmpty(paramArray[2]))
             {
                 Console.Write("No parameter passed");
                 return;
             }
-            for (int i = Information.LBound(paramArray, 1); i <= Information.UBound(paramArray, 1); i = checked(i + 1))
+            for (int i = 0; i < paramArray.Length; i++)
             {
-                string text = "Parameter {0}{1}{2}{3}";
-                object[] args = new object[4];
-                args[0] = i;
-                args[1] = " is ";
-                args[2] = paramArray[i];
-                args[3] = "\r\n";
-                Console.Write(text, args);
+                Console.Write("Parameter {0} is {1}\r\n", i, paramArray[i]);
             }
             Console.Write("\r\n");
             // Any third value other than one BooleanType can parse as true (such as "False" or
@@ -64,15 +57,12 @@ namespace ConsoleApplication1
                 // a UTF-8 file with a BOM is still read as UTF-8.
                 StreamReader streamReader = new StreamReader(_source, Encoding.Default);
                 text = streamReader.ReadToEnd();
-                Encoding currentEncoding = streamReader.CurrentEncoding;
                 streamReader.Close();
             }
             catch (Exception ex)
             {
                 // A failed read is reported and the destination is left as it was.
-                ProjectData.SetProjectError(ex);
                 Console.Write("\r\n{0}", ex.Message);
-                ProjectData.ClearProjectError();
                 return;
             }
             try
@@ -84,9 +74,7 @@ namespace ConsoleApplication1
             }
             catch (Exception ex2)
             {
-                ProjectData.SetProjectError(ex2);
                 Console.Write("\r\n{0}", ex2.Message);
-                ProjectData.ClearProjectError();
             }
         }
 
@@ -102,9 +90,7 @@ namespace ConsoleApplication1
             }
             catch (Exception ex)
             {
-                ProjectData.SetProjectError(ex);
                 Console.Write("\r\n{0}", ex.Message);
-                ProjectData.ClearProjectError();
                 return;
             }
             try
@@ -115,9 +101,7 @@ namespace ConsoleApplication1
             }
             catch (Exception ex2)
             {
-                ProjectData.SetProjectError(ex2);
                 Console.Write("\r\n{0}", ex2.Message);
-                ProjectData.ClearProjectError();
             }
         }
     }
