@@ -234,7 +234,6 @@ namespace BackupDLL
             {
                 // A non-empty error makes DIBackup report failure even though zipPath is returned.
                 g_strError = string.Format("cca: {0}", ex.Message);
-                zipName = String.Empty;
             }
 
             // Disposing writes the zip's central directory; the archive is not complete until this

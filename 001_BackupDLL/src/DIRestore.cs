@@ -119,7 +119,7 @@ namespace BackupDLL
 
             if (File.Exists(_zipPath))
             {
-                result = Start_Restore(_zipPath, _configXML, out _paramsXml);
+                Start_Restore(_zipPath, _configXML, out _paramsXml);
                 File.Delete(_zipPath);
 
                 result = true;
@@ -299,10 +299,8 @@ namespace BackupDLL
                                 {
                                     Directory.CreateDirectory(sDestPath);
                                 }
-                                sDestPath = sFilePath;
-
                                 // Existing files at the destination are overwritten.
-                                entry.ExtractToFile(sDestPath, true);
+                                entry.ExtractToFile(sFilePath, true);
                             }
                         }
                     }
