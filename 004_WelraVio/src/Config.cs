@@ -26,23 +26,23 @@ namespace WelraVio
         }
         static private string m_strCfgPathFile;
 
-       static private int m_iVersion = 7;
+       static private int m_iVersion = Const.intVersion;
        static private string m_strPathDorleVo = "";
         static private string m_strPathConsoleImage = "";
-        static private int m_iComPort_DorleVo = 5;
+        static private int m_iComPort_DorleVo = Const.intComPort_DorleVo;
         static private bool m_bMouseClick = true;
         static private string m_strMouseMoveType = Const.MMT_RELATIVE;
-        static private int m_iMouseClickTimeout = 80;
-        static private int m_iActionTimeout = 120;
+        static private int m_iMouseClickTimeout = Const.intMouseClickTimeout;
+        static private int m_iActionTimeout = Const.intActionTimeout;
         static private int m_iDuctorSetupTimeout = 150;
         static private int m_iDuctorMousePressDelay = 0;
-        static private int m_iDuctorValueGoto0 = 300;
+        static private int m_iDuctorValueGoto0 = Const.intDuctorValueGoto0;
         static private string m_strDoubleResetDuctorForUnits = "";
-        static private int m_intScreenX = 1280;
-        static private int m_intScreenY = 1024;
-        static private string m_strIPAddress = "192.168.200.101";
-        static private int m_iIPPort = 8888;
-        static private int m_iCloseMessageTimeout = 1000;
+        static private int m_intScreenX = Const.intScreenX;
+        static private int m_intScreenY = Const.intScreenY;
+        static private string m_strIPAddress = Const.strIPAddress;
+        static private int m_iIPPort = Const.intPort;
+        static private int m_iCloseMessageTimeout = Const.intCloseMessageTimeout;
         static private int iErrorState;
         public static bool m_bMonitor1 = false;
         public static int m_iMonitor1Width = 0;
@@ -63,22 +63,22 @@ namespace WelraVio
         public Config()
         {
             m_strCfgPathFile = "";
-            m_intScreenX = 1280;
-            m_intScreenY = 1024;
-            m_strIPAddress = "192.168.200.101";
-            m_iIPPort = 8888;
+            m_intScreenX = Const.intScreenX;
+            m_intScreenY = Const.intScreenY;
+            m_strIPAddress = Const.strIPAddress;
+            m_iIPPort = Const.intPort;
             m_strPathDorleVo = CurrentDirectory;
             m_strPathConsoleImage = "";
-            m_iVersion = 7;
-            m_iComPort_DorleVo = 5;
+            m_iVersion = Const.intVersion;
+            m_iComPort_DorleVo = Const.intComPort_DorleVo;
             m_bMouseClick = true;
             m_strMouseMoveType = Const.MMT_TOUCHSCREEN;
-             m_iMouseClickTimeout = 80;
-            m_iActionTimeout = 120;
+             m_iMouseClickTimeout = Const.intMouseClickTimeout;
+            m_iActionTimeout = Const.intActionTimeout;
             m_iDuctorSetupTimeout = 150;
-            m_iDuctorValueGoto0 = 300;
+            m_iDuctorValueGoto0 = Const.intDuctorValueGoto0;
             m_strDoubleResetDuctorForUnits = "";
-            m_iCloseMessageTimeout = 1000;
+            m_iCloseMessageTimeout = Const.intCloseMessageTimeout;
             m_bMonitor1 = false;
             m_iMonitor1Width = 0;
             m_bTestMode = false;
@@ -257,7 +257,7 @@ namespace WelraVio
 
             m_iVersion = GetSetting(Const.GENERAL, Const.VERSION, Const.intVersion);
             // An unparsable value reads as 0 and so also becomes 7.
-            if (m_iVersion != 7 && m_iVersion != 8)
+            if (m_iVersion != 7 && m_iVersion != IZPVersion.InkzonePerfect8)
                 m_iVersion = 7;
             m_intScreenX = GetSetting(Const.GENERAL, Const.SCREENRESOLUTIONX, Const.intScreenX);
             m_intScreenY = GetSetting(Const.GENERAL, Const.SCREENRESOLUTIONY, Const.intScreenY);
