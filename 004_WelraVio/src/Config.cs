@@ -297,7 +297,6 @@ namespace WelraVio
         /// </summary>
         public static void SaveFile()
         {
-            ArrayList alConfig = new ArrayList();
             string strConfig = "";
 
             // Generate Settings
@@ -503,7 +502,7 @@ namespace WelraVio
             return m_strDoubleResetDuctorForUnits.IndexOf(string.Format("#{0}#", _unit)) >= 0;
         }
 
-        static public int CloseMeesageTimeout
+        static public int CloseMessageTimeout
         {
             get { return m_iCloseMessageTimeout; }
             set
