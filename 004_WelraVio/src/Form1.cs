@@ -70,8 +70,8 @@ namespace WelraVio
             Text = String.Format("{0} {1}", m_strAppName, m_strAppVer);
             try
             {
-                LogFiles.m_LogPath = Path.Combine(Config.CurrentDirectory, "logs");
-                Directory.CreateDirectory(LogFiles.m_LogPath);
+                LogFiles.LogPath = Path.Combine(Config.CurrentDirectory, "logs");
+                Directory.CreateDirectory(LogFiles.LogPath);
                 LogFiles.CreatNewLogFile();
 
                 m_sCfgPath = Path.Combine(Config.CurrentDirectory, "IZNetHeidiScreen.ini");

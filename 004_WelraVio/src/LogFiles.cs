@@ -13,7 +13,7 @@ namespace WelraVio
         static private string m_strLogPath;
         static private object csFileLock = new object();
 
-        public static string m_LogPath
+        public static string LogPath
         {
             set { m_strLogPath = value; }
             get { return m_strLogPath; }
@@ -87,22 +87,20 @@ namespace WelraVio
         static public void CreatNewLogFile()
         {
             string strLogPath;
-            string strLogFilePath;
-            string strMessagePath;
+            string strRenamedLogPath;
 
-            long m_UniqueLogNumber;
-            string strColor;
+            long lOldestKeptDate;
 
             strLogPath = m_strLogPath + "/" + DateTime.Now.ToLocalTime().ToString("yyyyMMdd") + "_log.html";
             // The renamed copy adds the time of day, so a run at 14:05:09 yields
             // yyyyMMdd_140509_log.html.
-            strMessagePath = m_strLogPath + "/" + DateTime.Now.ToLocalTime().ToString("yyyyMMdd_HHmmss") + "_log.html";
+            strRenamedLogPath = m_strLogPath + "/" + DateTime.Now.ToLocalTime().ToString("yyyyMMdd_HHmmss") + "_log.html";
 
             // Проверяем есть ли исходный файл
             if (File.Exists(strLogPath))
             {
                 // Перемещаем его в новый файл с именем по времени
-                File.Move(strLogPath, strMessagePath);
+                File.Move(strLogPath, strRenamedLogPath);
                 File.Delete(strLogPath);
             }
 
@@ -111,7 +109,7 @@ namespace WelraVio
             date = date.AddDays(-10);
             // The cutoff is a yyyyMMdd number, so numeric order matches date order and files dated
             // before it are deleted.
-            long.TryParse(date.ToString("yyyyMMdd"), out m_UniqueLogNumber);
+            long.TryParse(date.ToString("yyyyMMdd"), out lOldestKeptDate);
             foreach (var file in Directory.GetFiles(m_strLogPath, "*.html"))
             {
                 string strFile = Path.GetFileName(file);
@@ -124,7 +122,7 @@ namespace WelraVio
                         // Names whose first eight characters are not a number parse to 0, and this
                         // guard skips them.
                         if(nFile > 2000)
-                        if(m_UniqueLogNumber > nFile)
+                        if(lOldestKeptDate > nFile)
                             {
                                 File.Delete(file);
                             }
