@@ -50,7 +50,7 @@ namespace WelraVio
             // 
             // udtCom_IZNetHeidi
             // 
-            this.udtCom_IZNetHeidi.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(this.udtCom1_DataReceived);
+            this.udtCom_IZNetHeidi.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(this.udtCom_IZNetHeidi_DataReceived);
             // 
             // notifyIcon1
             // 

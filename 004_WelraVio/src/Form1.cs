@@ -307,7 +307,7 @@ namespace WelraVio
 
             try
             {
-                (document["JMF"]["Command"]["di:command"] as XmlElement).SetAttribute("Transfer", _start ? "start" : "end");
+                document["JMF"]["Command"]["di:command"].SetAttribute("Transfer", _start ? "start" : "end");
 
                 File.WriteAllText(_path, document.InnerXml);
             }
@@ -600,7 +600,7 @@ namespace WelraVio
             }
             arCommands = commands;
         }
-        #region UDT Mouse
+        #region UDP Mouse
         /// <summary>
         /// A UDP socket has no connection, so a missing device raises no error here.
         /// IPAddress.Parse throws FormatException, and a bad port throws
@@ -652,7 +652,7 @@ namespace WelraVio
         }
 
         //receive
-        private void udtCom1_DataReceived(object sender, SerialDataReceivedEventArgs e)
+        private void udtCom_IZNetHeidi_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             // RunComThread is false while the screen points dialog is open. Bytes arriving then
             // are not read here and remain in the port's buffer.
@@ -929,9 +929,7 @@ namespace WelraVio
         {
             try
             {
-                string message = "";
-
-                message = String.Format("{0}x0c", _delay);
+                string message = String.Format("{0}x0c", _delay);
 
                 if (sClient != null)
                 {
@@ -1050,22 +1048,22 @@ namespace WelraVio
         /// <summary>
         /// The value runs from the "=" after the key up to "$;": "KEY=12$;" gives "12".
         /// </summary>
-        private static string GetStringFromFile(string _File, string _key)
+        private static string GetStringFromFile(string _fileContent, string _key)
         {
-            if (_File == "")
+            if (_fileContent == "")
                 return "";
-            string _result = "";
-            int iPosKey = _File.IndexOf(_key) + _key.Length;
+            string result = "";
+            int iPosKey = _fileContent.IndexOf(_key) + _key.Length;
 
             //Positionek az = jeltol
-            iPosKey = _File.IndexOf("=", iPosKey) + 1;
-            int iTo = _File.IndexOf("$;", iPosKey);
+            iPosKey = _fileContent.IndexOf("=", iPosKey) + 1;
+            int iTo = _fileContent.IndexOf("$;", iPosKey);
             if (iPosKey > 0)
             {
-                _result = _File.Substring(iPosKey, iTo - iPosKey);
+                result = _fileContent.Substring(iPosKey, iTo - iPosKey);
             }
 
-            return _result;
+            return result;
         }
 
         /// <summary>
@@ -1088,12 +1086,12 @@ namespace WelraVio
 
                 // LoadXml is outside the try, so malformed XML reaches the catch in
                 // thread_SetDuctor and no ductors are set.
-                document.LoadXml(System.IO.File.ReadAllText(path).Trim());
+                document.LoadXml(File.ReadAllText(path).Trim());
                 try
                 {
                     XmlNodeList xmlProfiles = document.DocumentElement.GetElementsByTagName("InkZoneProfile");
 
-                    XmlNode xFronNode = null;
+                    XmlNode xFrontNode = null;
                     XmlNode xBackNode = null;
                     for (int i = 0; i < xmlProfiles.Count; i++)
                     {
@@ -1103,7 +1101,7 @@ namespace WelraVio
                         {
                             if (xmlProfiles[i].Attributes["Side"].InnerText.CompareTo("Front") == 0)
                             {
-                                xFronNode = xmlProfiles[i];
+                                xFrontNode = xmlProfiles[i];
                             }
                             else
                             {
@@ -1113,23 +1111,23 @@ namespace WelraVio
                                 }
                             }
                         }
-                        if(xFronNode!=null && xBackNode!=null)
+                        if(xFrontNode!=null && xBackNode!=null)
                         {
                             break;
                         }
                     }
-                    if(xFronNode!=null)
+                    if(xFrontNode!=null)
                     {
-                        for(int i=0;i< xFronNode.ChildNodes.Count;i++)
+                        for(int i=0;i< xFrontNode.ChildNodes.Count;i++)
                         {
-                            string sCol = xFronNode.ChildNodes[i].Attributes["Separation"]==null ? "" : xFronNode.ChildNodes[i].Attributes["Separation"].InnerText;
+                            string sCol = xFrontNode.ChildNodes[i].Attributes["Separation"]==null ? "" : xFrontNode.ChildNodes[i].Attributes["Separation"].InnerText;
                             if (sCol.ToUpper() == "DUMMYCOLOR")
                             {
                                 arDuctors.Add(-1);
                             }
                             else
                             {
-                                if (xFronNode.ChildNodes[i].Attributes["mr:InkSweep"] == null)
+                                if (xFrontNode.ChildNodes[i].Attributes["mr:InkSweep"] == null)
                                 {
                                     arDuctors.Add(0);
                                 }
@@ -1137,7 +1135,7 @@ namespace WelraVio
                                 {
 
                                     int iVal = 0;
-                                    Int32.TryParse(xFronNode.ChildNodes[i].Attributes["mr:InkSweep"].InnerText, out iVal);
+                                    Int32.TryParse(xFrontNode.ChildNodes[i].Attributes["mr:InkSweep"].InnerText, out iVal);
                                     arDuctors.Add(iVal);
                                 }
                             }
@@ -1217,11 +1215,11 @@ namespace WelraVio
         /// </summary>
         void SetDuctors()
         {
-            string iMinVal = String.Format("{0}", Config.DuctorValueGoto0);
+            string sMinVal = String.Format("{0}", Config.DuctorValueGoto0);
             List<string> buttons4Press = new List<string>();
-            for (int iDuctPress = 0; iDuctPress < iMinVal.Length; iDuctPress++)
+            for (int iDuctPress = 0; iDuctPress < sMinVal.Length; iDuctPress++)
             {
-                buttons4Press.Add(String.Format("Unit2{0}", iMinVal[iDuctPress]));
+                buttons4Press.Add(String.Format("Unit2{0}", sMinVal[iDuctPress]));
             }
             for (int iDuctConnect = 0; iDuctConnect < arDuctors.Count; iDuctConnect++)
             {
@@ -1242,10 +1240,10 @@ namespace WelraVio
                     // Unit(51+i). At or below the minimum, the ductor is only reset.
                     if ((arDuctors[iDuctConnect] - iMinDuctorVal) > 0)
                     {
-                        string iTo = String.Format("{0}", arDuctors[iDuctConnect] - iMinDuctorVal);
-                        for (int i = 0; i < iTo.Length; i++)
+                        string sTo = String.Format("{0}", arDuctors[iDuctConnect] - iMinDuctorVal);
+                        for (int i = 0; i < sTo.Length; i++)
                         {
-                            MouseAction_Ductor(String.Format("Unit2{0}", iTo[i]));
+                            MouseAction_Ductor(String.Format("Unit2{0}", sTo[i]));
                         }
                         if (Config.DuctorMousePressDelay > 0) Thread.Sleep(Config.DuctorMousePressDelay / 2);//vagyis az ido feleden nem nyomunk egergombot
                         MouseAction_Ductor(String.Format("Unit{0}", 51 + iDuctConnect),true);
@@ -1317,7 +1315,7 @@ namespace WelraVio
 
                 for (int j = 0; j < fileName.Length; j++)
                 {
-                    num = (int)fileName[j];
+                    num = fileName[j];
                     result += String.Format("{0},",num);
                 }
 
@@ -1361,10 +1359,10 @@ namespace WelraVio
                 File.Copy(izpConfigFile, izpTempConfigFile, true);
                 Thread.Sleep(100);
 
-                string szpFileName = File.ReadAllText(izpTempConfigFile);
-                if (szpFileName != "")
+                string szpFileContent = File.ReadAllText(izpTempConfigFile);
+                if (szpFileContent != "")
                 {
-                    Int32.TryParse(GetStringFromFile(szpFileName, "PRESSCENTER_MINIMUM_DUCTOR_VALUE"), out iMinDuctorVal);
+                    Int32.TryParse(GetStringFromFile(szpFileContent, "PRESSCENTER_MINIMUM_DUCTOR_VALUE"), out iMinDuctorVal);
                 }
                 File.Delete(izpTempConfigFile);
             }
@@ -1395,7 +1393,7 @@ namespace WelraVio
 
             File.Copy(izpConfigFile, izpTempConfigFile, true);
 
-            string tempConfigFileContent = System.IO.File.ReadAllText(izpTempConfigFile);
+            string tempConfigFileContent = File.ReadAllText(izpTempConfigFile);
             XmlDocument pressConnectionDoc = new XmlDocument();
             pressConnectionDoc.XmlResolver = null;
             pressConnectionDoc.LoadXml(tempConfigFileContent);
@@ -1404,13 +1402,13 @@ namespace WelraVio
                 XmlNodeList minimumDuctorValueNode = pressConnectionDoc.GetElementsByTagName("Minimum_Ductor_Value");
                 if (minimumDuctorValueNode != null && minimumDuctorValueNode.Count > 0)
                 {
-                    int itemX;
-                    Int32.TryParse(minimumDuctorValueNode[0].InnerText, out itemX);
+                    int iMinValue;
+                    Int32.TryParse(minimumDuctorValueNode[0].InnerText, out iMinValue);
                     // TryParse yields 0 for unreadable text, which passes this check. Only
                     // negative values keep the old minimum.
-                    if (itemX >= 0)
+                    if (iMinValue >= 0)
                     {
-                        iMinDuctorVal = itemX;
+                        iMinDuctorVal = iMinValue;
                     }
                 }
                 
@@ -1432,9 +1430,9 @@ namespace WelraVio
             List<Models.Command> copy = new List<Models.Command>(this.arCommands);
 
             bool found = false;
-            foreach (var fo in Application.OpenForms)
+            foreach (Form fo in Application.OpenForms)
             {
-                if ((fo as Form).Name == "FrmScreenPoints")
+                if (fo.Name == "FrmScreenPoints")
                 {
                     found = true;
                     break;
