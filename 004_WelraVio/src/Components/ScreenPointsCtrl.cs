@@ -15,7 +15,7 @@ namespace WelraVio.Components
         /// selection.
         /// </summary>
         public event EventHandler<ScreenPoint> SelectItemChanged;
-        public event EventHandler<System.Drawing.Point> SendPosition;
+        public event EventHandler<Point> SendPosition;
         public List<Command> items = new List<Command>();
         private int ControlCount;
 
@@ -52,16 +52,16 @@ namespace WelraVio.Components
             ControlCount = 0;
             // Commands with these ids get no row at all. The "Unit16" command gets a row that
             // stays hidden.
-            string[] tag = { "Unit14", "Unit15" };
-            string[] tagselcheckbox = { "Unit16" };
+            string[] arNoRow = { "Unit14", "Unit15" };
+            string[] arHiddenRow = { "Unit16" };
 
             foreach (Command c in items)
             {
-                bool check = Array.FindIndex(tag, 0, (x) => { return x == c.id; }) < 0;
-                if (check)
+                bool hasRow = Array.FindIndex(arNoRow, 0, x => x == c.id) < 0;
+                if (hasRow)
                 {
-                    bool checkbox = Array.FindIndex(tagselcheckbox, 0, (x) => { return x == c.id; }) < 0;
-                    ScreenPoint sp1 = CreateScreenPointElement(c, checkbox);
+                    bool visible = Array.FindIndex(arHiddenRow, 0, x => x == c.id) < 0;
+                    ScreenPoint sp1 = CreateScreenPointElement(c, visible);
                     sp1.Dock = DockStyle.None;
                     // The same offset is used in flowPanelItems_Resize and for the header, so keep
                     // all three in step.
@@ -91,28 +91,27 @@ namespace WelraVio.Components
             {
                 foreach (var ctrl in flowPanelItems.Controls)
                 {
-                    Type t = ctrl.GetType();
-                    if (t == typeof(ScreenPoint))
+                    if (ctrl.GetType() == typeof(ScreenPoint))
                     {
                         // Only commands that have a row are returned, so "Unit14" and "Unit15" are
                         // never in the result.
-                        l.Add(((ScreenPoint)(object)ctrl).command);
+                        l.Add(((ScreenPoint)ctrl).command);
                     }
                 }
             }
             catch { }
             try
             {
-                string[] tag = { "Unit13", "Unit16" };
+                string[] arCopyPoints = { "Unit13", "Unit16" };
                 // The array is read in pairs as (source, target), so it must have an even length.
                 // An odd length throws, and the catch below swallows it. Here "Unit16" takes the
                 // points of "Unit13".
-                for (int i = 0; i < tag.Length; i = i + 2)
+                for (int i = 0; i < arCopyPoints.Length; i = i + 2)
                 {
-                    int ic = l.FindIndex(new Predicate<Command>((x) => { return x.id == tag[i]; }));
-                    int io = l.FindIndex(new Predicate<Command>((x) => { return x.id == tag[i + 1]; }));
-                    if (ic >= 0 && io >= 0)
-                        l[io].IPpoints = l[ic].IPpoints;
+                    int iSource = l.FindIndex(x => x.id == arCopyPoints[i]);
+                    int iTarget = l.FindIndex(x => x.id == arCopyPoints[i + 1]);
+                    if (iSource >= 0 && iTarget >= 0)
+                        l[iTarget].IPpoints = l[iSource].IPpoints;
                 }
             }
             catch { }
@@ -122,10 +121,9 @@ namespace WelraVio.Components
         {
             foreach (Control ctrl in flowPanelItems.Controls)
             {
-                Type t = ctrl.GetType();
-                if (t == typeof(ScreenPoint))
+                if (ctrl.GetType() == typeof(ScreenPoint))
                 {
-                    ((ScreenPoint)(object)ctrl).Transfer(false);
+                    ((ScreenPoint)ctrl).Transfer(false);
                 }
             }
         }
@@ -152,20 +150,20 @@ namespace WelraVio.Components
             // Pass false to keep the row in the panel but hidden.
             ScreenPoint sp1 = new ScreenPoint(c) { Visible = _visible };
             sp1.Click += new EventHandler(screenPoint_Click);
-            sp1.ButtonInputClick += new EventHandler(screenPoint1_ButtonInputClick);
-            sp1.ButtonFinalClick += new EventHandler(screenPoint1_ButtonFinalClick);
+            sp1.ButtonInputClick += new EventHandler(screenPoint_ButtonInputClick);
+            sp1.ButtonFinalClick += new EventHandler(screenPoint_ButtonFinalClick);
 
             return sp1;
         }
 
-        void screenPoint1_ButtonInputClick(object sender, EventArgs e)
+        void screenPoint_ButtonInputClick(object sender, EventArgs e)
         {
             if (SendPosition != null)
             {
                 SendPosition(this, ((ScreenPoint)sender).ItemPosInput);
             }
         }
-        void screenPoint1_ButtonFinalClick(object sender, EventArgs e)
+        void screenPoint_ButtonFinalClick(object sender, EventArgs e)
         {
             if (SendPosition != null)
             {
@@ -203,7 +201,7 @@ namespace WelraVio.Components
             {
                 var c = new Command(cmd);
                 // Takes the first line that contains "id=" anywhere, not only at the start.
-                var pos = l.FindIndex(x => { return x.Contains(cmd.id + "="); });
+                var pos = l.FindIndex(x => x.Contains(cmd.id + "="));
                 if (pos >= 0)
                 {
                     string[] arIPpos = l[pos].Split('=');
@@ -212,12 +210,12 @@ namespace WelraVio.Components
                         string[] arconv = arIPpos[1].Split(';');
                         if (arconv.Count() >= 2)
                         {
-                            System.Drawing.Point p = new System.Drawing.Point();
-                            int _i;
-                            int.TryParse(arconv[0], out _i);
-                            p.X = _i;
-                            int.TryParse(arconv[1], out _i);
-                            p.Y = _i;
+                            Point p = new Point();
+                            int iVal;
+                            int.TryParse(arconv[0], out iVal);
+                            p.X = iVal;
+                            int.TryParse(arconv[1], out iVal);
+                            p.Y = iVal;
                             c.IPpoints = p;
                             if (arconv.Count() == 3 && arconv[2].ToUpper().CompareTo("R") == 0)
                                 c.relative = true;
@@ -226,8 +224,8 @@ namespace WelraVio.Components
 
                             if (arconv.Count() == 4)
                             {
-                                int.TryParse(arconv[3], out _i);
-                                c.timeout = _i;
+                                int.TryParse(arconv[3], out iVal);
+                                c.timeout = iVal;
                             }
                             else
                                 c.timeout = 0;
@@ -247,8 +245,7 @@ namespace WelraVio.Components
         {
             foreach (var ctrl in flowPanelItems.Controls)
             {
-                Type t = ctrl.GetType();
-                if (t == typeof(ScreenPoint))
+                if (ctrl.GetType() == typeof(ScreenPoint))
                 {
                     ((Control)ctrl).Width = flowPanelItems.Width - 17;
                 }
