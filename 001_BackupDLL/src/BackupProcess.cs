@@ -165,10 +165,10 @@ namespace BackupDLL
         /// <summary>
         /// Read directory and its sub-directories (optional) in DI Layer file system using struct array, and add the files to file list
         /// </summary>
-        /// <param name="_arDirectoryPath"></param>
-        private void FillFileListFromStruct(BackupParam.stApp[] _arDirectoryPath)
+        /// <param name="_arApps"></param>
+        private void FillFileListFromStruct(BackupParam.stApp[] _arApps)
         {
-            foreach (BackupParam.stApp app in _arDirectoryPath)
+            foreach (BackupParam.stApp app in _arApps)
             {
                 // read file infomation
                 g_strAppPath = app.path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);

@@ -122,12 +122,12 @@ namespace BackupDLL
                     node = mainnode["FileType"];
                     if (node != null)
                     {
-                        foreach (XmlNode log in node.ChildNodes)
+                        foreach (XmlNode type in node.ChildNodes)
                         {
-                            if (log.Name.ToUpper() != "TYPE") continue;
+                            if (type.Name.ToUpper() != "TYPE") continue;
 
-                            if (log.Attributes["Ext"] != null)
-                                g_udtParam.FileType_Add(log.Attributes["Ext"].InnerText);
+                            if (type.Attributes["Ext"] != null)
+                                g_udtParam.FileType_Add(type.Attributes["Ext"].InnerText);
                         }
                     }
 
