@@ -201,14 +201,14 @@ namespace Tests
             WaitFor(() => events.Items.Count == 2);
 
             FileToPick = Path.Combine(Dir, "events.txt");
-            Ui(form, () => ((Button)Field(form, "button2")).PerformClick());
+            Ui(form, () => ((Button)Field(form, "btnSave")).PerformClick());
             string[] saved = File.ReadAllText(FileToPick).Split('\n');
             Assert.Equal(2, saved.Length);
             Assert.Contains(Frame(1), saved[0]);
             Assert.EndsWith(" - click", saved[1]);
 
             // Clear also stops the analysis until Unit0 or Unit13.
-            Ui(form, () => ((Button)Field(form, "button1")).PerformClick());
+            Ui(form, () => ((Button)Field(form, "btnClear")).PerformClick());
             Assert.Empty(events.Items);
             SerialReceive(form, Frame(1));
             ReceiveNothing();

@@ -979,7 +979,7 @@ namespace WelraVio
             }
         }
         #region buttons
-        private void button1_Click(object sender, EventArgs e)
+        private void btnClear_Click(object sender, EventArgs e)
         {
 
 
@@ -989,7 +989,7 @@ namespace WelraVio
             bAnalize = false;
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             List<string> arItem = new List<string>();
 
