@@ -57,10 +57,10 @@ namespace WelraVio.Components
 
             foreach (Command c in items)
             {
-                bool hasRow = Array.FindIndex(arNoRow, 0, x => x == c.id) < 0;
+                bool hasRow = Array.IndexOf(arNoRow, c.id) < 0;
                 if (hasRow)
                 {
-                    bool visible = Array.FindIndex(arHiddenRow, 0, x => x == c.id) < 0;
+                    bool visible = Array.IndexOf(arHiddenRow, c.id) < 0;
                     ScreenPoint sp1 = CreateScreenPointElement(c, visible);
                     sp1.Dock = DockStyle.None;
                     // The same offset is used in flowPanelItems_Resize and for the header, so keep
